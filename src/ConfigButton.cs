@@ -108,12 +108,13 @@ public class ConfigButton : MonoBehaviour {
     }
 
     /// <summary>
-    /// Other scenes read the match length through this. They compare it with 8 and treat every
-    /// other value as the short match.
+    /// Other scenes read the match length through this, from PlayerPrefs ("shiai", a missing key
+    /// counting as 8), so it holds before this screen is opened. They compare it with 8 and treat
+    /// every other value as the short match.
     /// </summary>
     public static int retShiai()
     {
-        return ShiaiNo;
+        return PlayerPrefs.GetInt("shiai", 8);
     }
 
 }
