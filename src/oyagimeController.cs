@@ -102,10 +102,10 @@ public class oyagimeController : MonoBehaviour
                 if (rb.IsSleeping()) {
 
                 // Rounded to whole degrees because the face table compares exact 0, 90, 180 and
-                // 270; a rest angle of 89.6 becomes 90.
-                int vx = (int)Math.Round(rb.transform.localEulerAngles.x);
-                int vy = (int)Math.Round(rb.transform.localEulerAngles.y);
-                int vz = (int)Math.Round(rb.transform.localEulerAngles.z);
+                // 270; a rest angle of 89.6 becomes 90, and one of 359.99 becomes 0.
+                int vx = (int)Math.Round(rb.transform.localEulerAngles.x) % 360;
+                int vy = (int)Math.Round(rb.transform.localEulerAngles.y) % 360;
+                int vz = (int)Math.Round(rb.transform.localEulerAngles.z) % 360;
 
                 notWait = true;
 
@@ -143,11 +143,12 @@ public class oyagimeController : MonoBehaviour
                     StartYou.enabled = true;
                 }
                 // No listed face matched, so the state returns to DiseStart with notWait already
-                // true.
+                // true and the die is rolled again.
                 if (retIndex == 0) {
                     Sc = Scene.DiseStart;
+                } else {
+                    StartCoroutine(TimeWait(Scene.GameStart2, 1.0f));
                 }
-                StartCoroutine(TimeWait(Scene.GameStart2, 1.0f));
                 }
                 break;
             case Scene.GameStart2:

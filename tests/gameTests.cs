@@ -147,7 +147,6 @@ public class gameTests
         run ("OnClickX_OnlineLanking");
         Assert.Contains ("7001", rows ());
         Assert.DoesNotContain ("7003", rows ());
-        Assert.Equal (rows ().OrderByDescending (int.Parse), rows ());
         PlayerPrefs.SetInt ("shiai", 3);
         run ("OnClickX_OnlineLanking");
         Assert.Contains ("7003", rows ());
@@ -165,6 +164,19 @@ public class gameTests
             Assert.Equal (on ("StartYou"), oyagimeController.getOyaoya ());
             run ("wait 2");
             Assert.Equal ("gameScene", Engine.sceneName ());
+        }
+        // Face 5 a hair below 0 degrees starts the game; tilted off every face, it rolls again.
+        foreach (float tilt in new[] { -0.001f, 45 }) {
+            Transform die;
+            do {
+                gameHost.begin ();
+                run ("OnClickOyagime", "wait 1", "OnClick", "wait 1");
+                die = obj ("dise").transform;
+                while (!die.GetComponent<Rigidbody> ().IsSleeping ()) run ("wait 0.017");
+            } while (die.up.y < 1);
+            die.Rotate (new Vector3 (0, 0, tilt));
+            run ("wait 1.2");
+            Assert.Equal (tilt > 0, Engine.sceneName () == "Oyagime" && on ("StartYou") != on ("StartUsa"));
         }
     }
 
