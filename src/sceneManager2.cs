@@ -77,8 +77,7 @@ public class sceneManager2 : MonoBehaviour
         }
 
         // Resources.Load returns null when no sprite has that name.
-        Sprite sp = Resources.Load<Sprite>(fn);
-        img.sprite = sp;
+        img.sprite = Resources.Load<Sprite>(fn);
     }
 
     public void OnClickUrlLink() {
